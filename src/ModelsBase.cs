@@ -1,0 +1,8 @@
+/// <summary>
+/// Empty base for BackpackModel, CreateModel, DrawCardModel and GuideModel; it adds no state or
+/// behaviour.
+/// </summary>
+public class ModelsBase {
+
+
+}
