@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// Button click sounds are played by EventControl when COMMON_BUTTON_CLICK fires.

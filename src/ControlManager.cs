@@ -1,6 +1,5 @@
 using UnityEngine;
 using Util;
-using GameConfig;
 
 public class ControlManager : Singleton<ControlManager>{
 

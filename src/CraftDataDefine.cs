@@ -23,7 +23,7 @@ public class CraftDataDefine
 	public string HorizontalSize;
 	public string TableSize;
 	public string Offsets;
-    public double Zoom;
+    public float Zoom;
 
     /// <summary>
     /// Used for logging; it prints every field on one line.

@@ -1,4 +1,3 @@
-using GameConfig;
 using DG.Tweening;
 using UnityEngine;
 using System;

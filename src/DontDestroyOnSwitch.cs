@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using GameConfig;
 
 public class DontDestroyOnSwitch : MonoBehaviour
 {

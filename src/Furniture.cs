@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 public class Furniture : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pb;
 
 /// <summary>
 /// 登陆管理

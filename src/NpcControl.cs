@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 using System.Collections.Generic;
 /// <summary>
 /// Registry of Npc objects keyed by NPC id. m_NpcTag is the next id to hand out;

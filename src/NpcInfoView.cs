@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Util;
-using JsonFx.Json;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI.Extensions;
 using UnityEngine.UI;
 using Spine.Unity;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
-using JsonFx.Json;
 using System.Collections.Generic;
 using System.Security.AccessControl;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using DG.Tweening;
 

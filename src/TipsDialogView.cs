@@ -1,4 +1,3 @@
-using Lean.Pool;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,21 @@
+public class ConstDefine
+{
+    /// <summary>
+    /// 协议号，每个值即名字中的数字
+    /// </summary>
+    public enum Net_ActionID
+    {
+        FRIEND_FRIEND_LIST_2001_GID = 2001,
+        FRIEND_REQUEST_2002_GID = 2002,
+        FRIEND_DEL_2003_GID = 2003,
+        GUILD_GUILD_MAIN_3001_GID = 3001,
+        GUILD_CREATE_GUILD_3003_GID = 3003,
+        GUILD_JOIN_GUILD_LIST_3004_GID = 3004,
+        GUILD_AGREE_JOIN_GUILD_3005_GID = 3005,
+        GUILD_GUILD_SETTING_3007_GID = 3007,
+        GUILD_GUILD_MEMBER_LIST_3008_GID = 3008,
+        GUILD_GUILD_PRESENT_3009_GID = 3009,
+        GUILD_HELP_QUICKEN_3012_GID = 3012,
+        GUILD_DISSOLUTION_GUILD_3013_GID = 3013,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Engine
+{
+    //资源加载状态
+    public enum AssetStatus
+    {
+        NotReady,
+    }
+}

@@ -1,0 +1,8 @@
+//格的类型
+public enum GridType
+{
+    Normal,
+    Obstacle,
+    Start,
+    End,
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// 公共事件
+/// </summary>
+public enum PUBLIC_EVENT_TYPE
+{
+    COMMON_BUTTON_CLICK,
+    COMMON_CLOSEBUTTON_CLICK,
+    COMMON_LIST_MOVE,
+    COMMON_MENU_CHANGE,
+    COMMON_DIALOG_OPEN,
+    COMMON_DIALOG_CLOSE,
+}

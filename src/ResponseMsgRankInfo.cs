@@ -1,0 +1,6 @@
+/// <summary>
+/// 排行信息返回
+/// </summary>
+public class ResponseMsgRankInfo : ResponseMsgBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 报名返回
+/// </summary>
+public class ResponseMsgSignUp : ResponseMsgBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 登录返回
+/// </summary>
+public class ResponseMsgUserLogin : ResponseMsgBase
+{
+}

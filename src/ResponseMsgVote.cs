@@ -1,0 +1,6 @@
+/// <summary>
+/// 投票返回
+/// </summary>
+public class ResponseMsgVote : ResponseMsgBase
+{
+}
