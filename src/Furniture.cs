@@ -183,7 +183,7 @@ public class Furniture : MonoBehaviour
 			    m_InFloorGridEndPos = new Vector2(GameView.row.y + 1 - Mathf.Round(size.x/30), m_InFloorGridEndPos.y);
 			}
 		}
-        if (transformStopPos.x - transform.localPosition.x <= 30)
+        if (transformStopPos.x - transform.localPosition.x <= -30)
 		{
             transform.localPosition = new Vector3(transform.localPosition.x - 30, transform.localPosition.y) + m_Offset;
 			m_InFloorGridEndPos += new Vector2(-1, 0);
@@ -218,7 +218,7 @@ public class Furniture : MonoBehaviour
                 }
             }
 		}
-        if (transformStopPos.y - transform.localPosition.y <= 30)
+        if (transformStopPos.y - transform.localPosition.y <= -30)
 		{
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - 30) + m_Offset;
 			m_InFloorGridEndPos += new Vector2(0, 1);
@@ -300,7 +300,7 @@ public class Furniture : MonoBehaviour
                 m_InWallGridEndPos = new Vector2(GameView.row.y + 1 - Mathf.Round(size.x / 30), m_InWallGridEndPos.y);
             }
 		}
-        if (transformStopPos.x - transform.localPosition.x <= 30)
+        if (transformStopPos.x - transform.localPosition.x <= -30)
 		{
             transform.localPosition = new Vector3(transform.localPosition.x - 30, transform.localPosition.y) + m_Offset;
             m_InWallGridEndPos += new Vector2(-1, 0);
@@ -324,7 +324,7 @@ public class Furniture : MonoBehaviour
                 }
             }
 		}
-        if (transformStopPos.y - transform.localPosition.y <= 30)
+        if (transformStopPos.y - transform.localPosition.y <= -30)
         {
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - 30) + m_Offset;
             m_InWallGridEndPos += new Vector2(0, -1);

@@ -207,8 +207,9 @@ namespace UnityEngine
                     case Slider sl:
                         parts.Add(string.Format(CultureInfo.InvariantCulture, "[scroll {0}] {1:0.##}", path, sl.value));
                         break;
-                    case Collider _:
-                        parts.Add("[press " + path + "]");
+                    case Collider col:
+                        Vector3 at = col.bounds.center;
+                        parts.Add(string.Format(CultureInfo.InvariantCulture, "[press {0}] at {1:0},{2:0}", path, at.x, at.y));
                         break;
                     case Spine.Unity.SkeletonAnimation sk:
                         parts.Add("{" + sk.Describe() + "}");

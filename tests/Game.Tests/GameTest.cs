@@ -34,6 +34,52 @@ namespace Game.Tests
                         b.GetMethod("Depose").Invoke(null, null);
         }
 
+        /// <summary>From the Login scene into the game, as a player does: click login, wait for the load.</summary>
+        protected static GameView StartGame()
+        {
+            Host.LoadScene("Login");
+            Host.Frame();
+            Assert.True(Host.Click("MainView/m_LoginBtn"));
+            Host.Frames(3);
+            return GameView.Instance;
+        }
+
+        /// <summary>Quits (the save file is written) and starts the game again from Login.</summary>
+        protected static GameView RestartGame()
+        {
+            Host.Quit();
+            Restart();
+            return StartGame();
+        }
+
+        /// <summary>Holds the pointer on an object for the long press (one second).</summary>
+        protected static void LongPress(string path)
+        {
+            Host.Press(path);
+            Host.Frames(31);
+            Host.Release();
+            Host.Frame();
+        }
+
+        /// <summary>Drags the pointer from the object one cell (30) a frame.</summary>
+        protected static void Drag(string path, int cellsRight, int cellsUp)
+        {
+            Host.Press(path);
+            Host.Frame();
+            for (int i = 0; i < System.Math.Abs(cellsRight); i++)
+            {
+                Host.Move(System.Math.Sign(cellsRight) * 30, 0);
+                Host.Frame();
+            }
+            for (int i = 0; i < System.Math.Abs(cellsUp); i++)
+            {
+                Host.Move(0, System.Math.Sign(cellsUp) * 30);
+                Host.Frame();
+            }
+            Host.Release();
+            Host.Frame();
+        }
+
         protected static string[] Lines(string prefix)
         {
             return Host.Log.Where(l => l.StartsWith(prefix)).ToArray();
