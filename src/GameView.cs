@@ -28,6 +28,7 @@ public class GameView : ViewBase<GameView>
     public GameObject m_EditBar;
     public GameObject m_NpcOperate;
     public GameObject m_SecPage;
+    public GameObject m_Backpack;
     public GameObject m_ProgressView;
 
     [HideInInspector]
@@ -441,6 +442,13 @@ public class GameView : ViewBase<GameView>
         {
             Destroy(dialog.gameObject);
         }
+    }
+
+    //打开背包，再次打开时由 BackpackControl 刷新
+    public void ClickBackpack()
+    {
+        m_Backpack.SetActive(true);
+        ControlsBase<BackpackControl>.Instance.RefreshBackpackProgressView();
     }
 
     public void showProgressView(bool isShow)

@@ -80,6 +80,35 @@ namespace Game.Tests
             Host.Frame();
         }
 
+        /// <summary>Clicks a button that must be there and lets a frame pass.</summary>
+        protected static void Click(string path)
+        {
+            Assert.True(Host.Click(path), path);
+            Host.Frame();
+        }
+
+        protected static string Text(string path)
+        {
+            GameObject go = Host.Find(path);
+            Assert.True(go != null, "no " + path);
+            return go.GetComponent<UnityEngine.UI.Text>().text;
+        }
+
+        protected static string Tip()
+        {
+            return Text("GameView/SecPage/TipsDialog(Clone)/m_Content");
+        }
+
+        /// <summary>Rewards as the HALL_ITEM_GET event hands them on ("tp-id-nums-ex|...").</summary>
+        protected static void Give(string items)
+        {
+            Engine.EventsMgr.Instance.DispatchEvent(HALL_EVENT_TYPE.HALL_ITEM_GET.ToString(), items);
+        }
+
+        protected static UserBaseInfoControl User => ControlsBase<UserBaseInfoControl>.Instance;
+
+        protected static System.Collections.Generic.Dictionary<int, int> Backpack => ControlsBase<BackpackControl>.Instance.getDictBackpack();
+
         protected static string[] Lines(string prefix)
         {
             return Host.Log.Where(l => l.StartsWith(prefix)).ToArray();

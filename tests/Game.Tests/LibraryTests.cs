@@ -100,5 +100,32 @@ namespace Game.Tests
             Assert.True(data.getBoolValue("missing", true));
             Assert.Equal(7, data.getIntValue("name", 7));
         }
+
+        [Fact]
+        public void OpenViewMakesOneViewAndShowsItAgain()
+        {
+            ViewBase<RewardDialogView>.OpenView("Prefab/Load/loading");
+            RewardDialogView view = ViewBase<RewardDialogView>.Instance;
+            Assert.Equal("loading(Clone)", view.name);
+            view.gameObject.SetActive(false);
+            ViewBase<RewardDialogView>.OpenView("Prefab/Load/loading");
+            Assert.Same(view, ViewBase<RewardDialogView>.Instance);
+            Assert.True(view.gameObject.activeSelf);
+
+            UnityEngine.Object.Destroy(view.gameObject);
+            UnityEngine.Host.Frame();
+            ViewBase<RewardDialogView>.OpenView("Prefab/Load/loading");
+            Assert.NotSame(view, ViewBase<RewardDialogView>.Instance);
+        }
+
+        [Fact]
+        public void ShowTimeWritesTheClockIntoItsLabel()
+        {
+            var go = new UnityEngine.GameObject("clock");
+            var label = go.AddComponent<UnityEngine.UI.Text>();
+            go.AddComponent<ShowTime>();
+            UnityEngine.Host.Frame();
+            Assert.Equal(DateTime.Now.ToShortTimeString(), label.text);
+        }
     }
 }
