@@ -345,10 +345,9 @@ public class QuestChooseView : ViewBase<QuestChooseView>
                     }
                     else
                     {
-                        // This branch sits inside the skill loop with no break, so its weight is
-                        // added once per skill table row.
                         weightList[i] = weightTotal + plantsData[i].Obtain_Weight;
                         weightTotal += plantsData[i].Obtain_Weight;
+                        break;
                     }
                 }
             }
@@ -369,6 +368,7 @@ public class QuestChooseView : ViewBase<QuestChooseView>
                     {
                         weightList[i] = weightTotal + plantsData[i].Obtain_Weight;
                         weightTotal += plantsData[i].Obtain_Weight;
+                        break;
                     }
                 }
             }

@@ -98,10 +98,13 @@ namespace UnityEngine
             return go.GetComponent<T>() ?? throw new ArgumentException("No " + typeof(T).Name + " on " + path);
         }
 
+        /// <summary>Input is handled at the end of a frame's updates, as the event system does, so
+        /// what it destroys is gone before the next frame.</summary>
         static void Run(Action action)
         {
             try { action(); }
             catch (Exception e) { Debug.LogException(e); }
+            Runtime.EndOfFrame();
         }
 
         /// <summary>Clicks the Button at path when it is interactable; false when it is not.</summary>
@@ -115,7 +118,8 @@ namespace UnityEngine
 
         public static void Type(string path, string text)
         {
-            Need<InputField>(path).text = text;
+            InputField field = Need<InputField>(path);
+            Run(() => field.text = text);
         }
 
         public static void Scroll(string path, float value)
