@@ -114,7 +114,7 @@ namespace Game.Tests
             return Host.Log.Where(l => l.StartsWith(prefix)).ToArray();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             var errors = Host.Exceptions.ToList();
             Host.Reset();
