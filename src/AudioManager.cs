@@ -15,7 +15,6 @@ public class AudioManager
             GameObject go = new GameObject("AudioManager");
             Object.DontDestroyOnLoad(go);
             m_MusicSource = go.AddComponent<AudioSource>();
-            m_MusicSource.loop = true;
             m_EffectSource = go.AddComponent<AudioSource>();
         }
     }

@@ -32,9 +32,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {

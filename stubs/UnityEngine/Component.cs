@@ -35,15 +35,6 @@ namespace UnityEngine
             return m_GameObject.GetComponentsInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return m_GameObject.GetComponentInChildren<T>();
-        }
     }
 
     public class Behaviour : Component
@@ -115,11 +106,6 @@ namespace UnityEngine
         }
 
         public int childCount => m_Children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
-        }
 
         public void SetParent(Transform parent)
         {

@@ -14,18 +14,16 @@ namespace UnityEngine
     public static class Input
     {
         internal static Vector3 s_Position;
-        internal static bool s_Held, s_Down, s_Up;
+        internal static bool s_Held, s_Down;
 
         public static Vector3 mousePosition => s_Position;
 
         public static bool GetMouseButton(int button) => button == 0 && s_Held;
         public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
 
         internal static void EndFrame()
         {
             s_Down = false;
-            s_Up = false;
         }
     }
 

@@ -99,31 +99,21 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
+        /// <summary>The object's own components and those of its active descendants.</summary>
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             var list = new List<T>();
-            Collect(this, list, includeInactive, true);
+            Collect(this, list, true);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> list, bool includeInactive, bool self)
+        static void Collect<T>(GameObject go, List<T> list, bool self)
         {
-            if (!self && !includeInactive && !go.m_ActiveSelf) return;
+            if (!self && !go.m_ActiveSelf) return;
             foreach (Component c in go.m_Components)
                 if (c is T t && !c.m_Destroyed) list.Add(t);
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
-                Collect(child.gameObject, list, includeInactive, false);
+                Collect(child.gameObject, list, false);
         }
 
         /// <summary>The first active object with this name, or with this path ("a/b", "/root/a").</summary>

@@ -39,7 +39,7 @@ namespace UnityEngine
             BestHTTP.HTTPRequest.Clear();
             Resources.ClearCache();
             PlayerPrefs.Reload();
-            Input.s_Held = Input.s_Down = Input.s_Up = false;
+            Input.s_Held = Input.s_Down = false;
             Input.s_Position = Vector3.zero;
             Time.time = 0f;
             Time.frameCount = 0;
@@ -149,7 +149,6 @@ namespace UnityEngine
         public static void Release()
         {
             Input.s_Held = false;
-            Input.s_Up = true;
         }
 
         /// <summary>The stand-in renderer: one line an active object that shows something, with the

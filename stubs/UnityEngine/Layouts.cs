@@ -155,11 +155,6 @@ namespace UnityEngine
             }
             return s_Types.TryGetValue(name, out Type type) ? type : throw new TypeLoadException("No component type " + name);
         }
-
-        internal static void Forget()
-        {
-            s_Types = null;
-        }
     }
 
     public class MissingComponentException : Exception

@@ -106,11 +106,6 @@ namespace UnityEngine
                         return c;
             return null;
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
     }
 
     /// <summary>Copies GameObject trees the way Instantiate and the scene loader do.</summary>

@@ -59,7 +59,6 @@ namespace Spine
     public class TrackEntry
     {
         public string AnimationName { get; internal set; }
-        public bool Loop { get; internal set; }
     }
 
     public class AnimationState
@@ -68,12 +67,12 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var entry = new TrackEntry { AnimationName = animationName, Loop = loop };
+            var entry = new TrackEntry { AnimationName = animationName };
             m_Tracks[trackIndex] = entry;
             return entry;
         }
 
-        public TrackEntry GetCurrent(int trackIndex)
+        internal TrackEntry GetCurrent(int trackIndex)
         {
             return m_Tracks.TryGetValue(trackIndex, out TrackEntry e) ? e : null;
         }

@@ -92,8 +92,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
-        public void RemoveAllListeners() => m_Calls.Clear();
 
         public void Invoke()
         {
@@ -109,8 +107,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
-        public void RemoveAllListeners() => m_Calls.Clear();
 
         public void Invoke(T0 arg0)
         {
@@ -205,16 +201,15 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
 
         [SerializeField] float m_Value;
-        public float minValue;
-        public float maxValue = 1f;
         public SliderEvent onValueChanged = new SliderEvent();
 
+        /// <summary>Kept within 0..1; a change calls onValueChanged.</summary>
         public float value
         {
             get { return m_Value; }
             set
             {
-                float v = value < minValue ? minValue : value > maxValue ? maxValue : value;
+                float v = value < 0f ? 0f : value > 1f ? 1f : value;
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
