@@ -14,8 +14,6 @@ static class Program
 
     static void Main()
     {
-        // The scripts are in Assembly-CSharp; touching one of its types loads it for the stand-in.
-        typeof(MainView).ToString();
         Host.LoadScene("Login");
         Host.Frame();
         Show(true);

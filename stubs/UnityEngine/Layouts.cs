@@ -139,6 +139,9 @@ namespace UnityEngine
         {
             if (s_Types == null)
             {
+                // The player loads the game's scripts, Assembly-CSharp, as Unity does.
+                try { Assembly.Load("Assembly-CSharp"); }
+                catch (FileNotFoundException) { }
                 s_Types = new Dictionary<string, Type>();
                 foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
                 {
