@@ -127,6 +127,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShortQuestIsFinishedFreeFromItsSpeedUp()
+        {
+            StartGame();
+            Select();
+            StartQuest(0);
+            Click(Quest + "/quicken");
+            Assert.StartsWith("00:00:5", Text("GameView/SecPage/QuickView(Clone)/m_TxtTimeLeft"));
+            Click("GameView/SecPage/QuickView(Clone)/free");
+            Assert.Equal("加速成功", Tip());
+            Assert.True(Running.isComplete);
+            Assert.NotNull(Host.Find(Quest + "/complete"));
+        }
+
+        [Fact]
         public void AClaimWaitsForBackpackSpace()
         {
             StartGame();
