@@ -16,7 +16,7 @@ static class Program
     {
         Host.LoadScene("Login");
         Host.Frame();
-        Show(true);
+        Show();
         Console.WriteLine(Help);
 
         string line;
@@ -72,7 +72,7 @@ static class Program
             {
                 Console.WriteLine("(" + e.Message + ")");
             }
-            Show(true);
+            Show();
         }
         Host.Quit();
     }
@@ -82,9 +82,9 @@ static class Program
         return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    static void Show(bool screen)
+    static void Show()
     {
-        if (screen) Console.Write(Host.Screen());
+        Console.Write(Host.Screen());
         for (; s_Logged < Host.Log.Count; s_Logged++)
             Console.WriteLine("log: " + Host.Log[s_Logged]);
     }

@@ -47,9 +47,9 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider : Collider

@@ -21,12 +21,9 @@ namespace UnityEngine
         /// <summary>Exceptions logged from scripts, as Unity logs them.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
-        public static bool Echo;
-
         internal static void Write(string line)
         {
             Log.Add(line);
-            if (Echo) Console.WriteLine(line);
         }
 
         /// <summary>Drops every object and all state, with no script called; PlayerPrefs is read
