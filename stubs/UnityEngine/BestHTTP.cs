@@ -59,6 +59,7 @@ namespace BestHTTP
             Task.Run(async () =>
             {
                 HTTPResponse response = null;
+                string failed = null;
                 try
                 {
                     using HttpResponseMessage r = await s_Client.SendAsync(m_Message);
@@ -66,10 +67,14 @@ namespace BestHTTP
                 }
                 catch (Exception e)
                 {
-                    UnityEngine.Host.Write("[http] " + m_Message.RequestUri + " failed: " + e.Message);
+                    failed = "[http] " + m_Message.RequestUri + " failed: " + e.Message;
                 }
                 if (generation == s_Generation)
-                    s_Finished.Enqueue(() => m_Callback?.Invoke(this, response));
+                    s_Finished.Enqueue(() =>
+                    {
+                        if (failed != null) UnityEngine.Host.Write(failed);
+                        m_Callback?.Invoke(this, response);
+                    });
             });
         }
 

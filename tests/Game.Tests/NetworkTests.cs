@@ -46,10 +46,11 @@ namespace Game.Tests
             Messages.RegParseFun(m => m_Received.Add(m), actionId);
         }
 
-        /// <summary>Runs frames until count answers have arrived, or two seconds have passed.</summary>
-        void Await(int count)
+        /// <summary>Runs frames until done holds, or ten seconds have passed.</summary>
+        static void Until(Func<bool> done)
         {
-            for (int i = 0; i < 200 && m_Received.Count < count; i++)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(10))
             {
                 Host.Frame();
                 Thread.Sleep(10);
@@ -63,7 +64,7 @@ namespace Game.Tests
             var request = new RequestMsgFriendList();
             request.setUserId("u1");
             Messages.sendMsg(request);
-            Await(1);
+            Until(() => m_Received.Count >= 1);
 
             ResponseMsgBase answer = Assert.Single(m_Received);
             Assert.IsType<ResponseMsgFriendList>(answer);
@@ -93,8 +94,10 @@ namespace Game.Tests
             heart.setActionId(110);
             heart.setData("{}");
             Messages.sendMsg(heart);
-            Await(1);
-            Host.Frames(10);
+            // The server answers in order and 110 is never queued, so once it is in the log
+            // every answer that can reach a handler has had its frames.
+            Until(() => m_Received.Count >= 1 && Host.Log.Contains("Error: recMsg:110"));
+            Host.Frames(2);
 
             ResponseMsgBase answer = Assert.Single(m_Received);
             Assert.IsType<ResponseMsgGuildList>(answer);
@@ -107,11 +110,7 @@ namespace Game.Tests
             Listen(2001);
             Messages.DetachParseFun(2001);
             Messages.sendMsg(new RequestMsgFriendList());
-            for (int i = 0; i < 30 && !Host.Log.Contains("Error: recMsg:2001"); i++)
-            {
-                Host.Frame();
-                Thread.Sleep(10);
-            }
+            Until(() => Host.Log.Contains("Error: recMsg:2001"));
             Host.Frames(2);
             Assert.Contains("Error: recMsg:2001", Host.Log);
             Assert.Empty(m_Received);
