@@ -618,6 +618,7 @@ public class GameView : ViewBase<GameView>
                     info.Id = id;
                     info.StartTime = TimeUtil.GetTimeStamp(true);
                     ControlsBase<CreateControl>.Instance.AddCreate(info);
+                    ControlsBase<CreateControl>.Instance.RefreshCreateProgressView();
                 }
                 else if (info.isHave)
                 {

@@ -137,6 +137,13 @@ namespace Game.Tests
             CreateInfo building = ControlsBase<CreateControl>.Instance.getCreateInfoList()[0];
             Assert.Equal(2, building.Id);
             Assert.Equal(2, game.m_FloorGridData["-9,0"]);
+
+            Click("GameView/Menu/CreateBtn");
+            Assert.NotNull(Host.Find("GameView/Create/Grid_1/CreateProgress(Clone)"));
+            building.StartTime -= building.Time + 1;
+            Host.Frames(2);
+            Assert.True(ControlsBase<FurnitureControl>.Instance.GetFurnitureObj(2).m_IsComplete);
+            Assert.Empty(ControlsBase<CreateControl>.Instance.getCreateInfoList());
         }
 
         [Fact]
