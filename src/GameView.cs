@@ -14,7 +14,6 @@ public class GameView : ViewBase<GameView>
 
     public GameObject m_Map;
 
-    public Text m_UserName;
     public Text m_Lv;
     public Image m_ExpFill;
     public Text m_Coins;
@@ -390,7 +389,6 @@ public class GameView : ViewBase<GameView>
     public void RefreshView()
     {
         UserBaseInfoControl user = ControlsBase<UserBaseInfoControl>.Instance;
-        m_UserName.text = user.getName();
         m_Lv.text = "Lv." + user.getLv();
         m_Coins.text = user.getCoins().ToString();
         m_Diamond.text = user.getDiamond().ToString();

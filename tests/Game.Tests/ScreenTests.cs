@@ -360,6 +360,7 @@ namespace Game.Tests
             Click(Rename + "/confirm");
             Assert.Equal("大酒馆", User.getName());
             Assert.Equal(400, User.getDiamond());
+            Assert.DoesNotContain("小酒馆", Host.Screen());
             Click(Rename + "/close");
 
             User.setDiamond(50);

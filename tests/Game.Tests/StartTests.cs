@@ -29,7 +29,6 @@ namespace Game.Tests
 
             Assert.True(Util.Singleton<LoadResManager>.Instance.m_bComplete);
             Assert.Equal(12, Util.Singleton<FileDataManager>.Instance.m_DictMaterialData.Count);
-            Assert.Equal("酒馆老板", Host.Find("GameView/TopBar/m_UserName").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal("Lv.1", game.m_Lv.text);
             Assert.Equal("1000", game.m_Coins.text);
             Assert.Equal("500", game.m_Diamond.text);
