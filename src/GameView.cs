@@ -267,7 +267,8 @@ public class GameView : ViewBase<GameView>
         }
         go.GetComponent<RectTransform>().sizeDelta = size;
         go.GetComponent<BoxCollider>().size = size;
-        go.GetComponent<BoxCollider>().center = size / 2;
+        // A floor piece's rows run down from its anchor cell, a wall piece's up.
+        go.GetComponent<BoxCollider>().center = furniture.m_LocationType == 2 ? new Vector2(size.x / 2, 30 - size.y / 2) : size / 2;
 
         ControlsBase<FurnitureControl>.Instance.m_dictFurnitureObj[furniture.m_furnitureID] = furniture;
         return furniture;
@@ -353,7 +354,7 @@ public class GameView : ViewBase<GameView>
         }
     }
 
-    //手指下的冒险者或家具，冒险者在前
+    //手指下的冒险者或家具，冒险者在前，桌面上的家具在下面的家具之前
     MonoBehaviour GetTouchTarget()
     {
         Vector3 point = Input.mousePosition;
@@ -364,14 +365,19 @@ public class GameView : ViewBase<GameView>
                 return npc;
             }
         }
+        Furniture under = null;
         foreach (Furniture furniture in ControlsBase<FurnitureControl>.Instance.GetAllFurnitureObj())
         {
             if (furniture != null && furniture.m_IsInScene && IsTouched(furniture, point))
             {
-                return furniture;
+                if (furniture.m_fatherId != 0)
+                {
+                    return furniture;
+                }
+                under = under ?? furniture;
             }
         }
-        return null;
+        return under;
     }
 
     static bool IsTouched(MonoBehaviour target, Vector3 point)

@@ -102,6 +102,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APressTakesThePieceOnTopAndAFloorPieceOnlyItsOwnRows()
+        {
+            GameView game = StartGame();
+            int table = PlaceNewPiece(20004);
+            LongPress("GameView/m_Map/Furniture_" + table);
+            Drag("GameView/m_Map/Furniture_" + table, 0, -1);
+            Assert.True(Host.Click("GameView/EditBar/ConfirmBtn"));
+            Assert.Equal(new Vector2(-9, 1), Piece(table).m_InFloorGridEndPos);
+            int chair = PlaceNewPiece(20008);
+            Assert.Equal(new Vector2(-9, 0), Piece(chair).m_InFloorGridEndPos);
+            int vase = PlaceNewPiece(20005);
+            LongPress("GameView/m_Map/Furniture_" + vase);
+            Drag("GameView/m_Map/Furniture_" + vase, 0, -1);
+            Assert.True(Host.Click("GameView/EditBar/ConfirmBtn"));
+            Assert.Equal(table, Piece(vase).m_fatherId);
+
+            LongPress("GameView/m_Map/Furniture_" + vase);
+            Assert.Equal(vase, game.m_EditId);
+            Assert.True(Host.Click("GameView/EditBar/CancelBtn"));
+            LongPress("GameView/m_Map/Furniture_" + chair);
+            Assert.Equal(chair, game.m_EditId);
+        }
+
+        [Fact]
         public void ARetractedPieceGoesToTheBackpackAndComesBack()
         {
             GameView game = StartGame();
