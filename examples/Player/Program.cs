@@ -34,7 +34,8 @@ static class Program
                 switch (command)
                 {
                     case "click":
-                        if (!Host.Click(words[1])) Console.WriteLine("(not interactable)");
+                        if (!Host.Click(words[1]))
+                            Console.WriteLine(Host.BlockedBy(words[1]) is string over ? "(blocked by " + over + ")" : "(not interactable)");
                         break;
                     case "type":
                         Host.Type(words[1], words.Length > 2 ? words[2] : "");

@@ -104,13 +104,45 @@ namespace UnityEngine
             Runtime.EndOfFrame();
         }
 
-        /// <summary>Clicks the Button at path when it is interactable; false when it is not.</summary>
+        /// <summary>Clicks the Button at path when it is interactable and nothing drawn over it
+        /// takes the click (BlockedBy); false when it is not clicked.</summary>
         public static bool Click(string path)
         {
             Button b = Need<Button>(path);
-            if (!b.interactable || !b.isActiveAndEnabled) return false;
+            if (!b.interactable || !b.isActiveAndEnabled || BlockedBy(path) != null) return false;
             Run(() => b.onClick.Invoke());
             return true;
+        }
+
+        /// <summary>As Unity's event system finds what takes a click: the first active, enabled
+        /// Image drawn after the Button at path (later in hierarchy order, not the Button or its
+        /// children) whose rect holds the Button's position; its name, or null when there is none.</summary>
+        public static string BlockedBy(string path)
+        {
+            Transform button = Need<Button>(path).transform;
+            Vector3 at = button.position;
+            bool after = false;
+            foreach (GameObject root in Runtime.Roots.ToArray())
+                foreach (Transform t in Drawn(root.transform, button))
+                {
+                    if (t == button) after = true;
+                    else if (after && t is RectTransform r && t.GetComponent<Image>() is Image img && img.enabled
+                        && Mathf.Abs(at.x - r.position.x) * 2 < r.sizeDelta.x * r.lossyScale.x
+                        && Mathf.Abs(at.y - r.position.y) * 2 < r.sizeDelta.y * r.lossyScale.y)
+                        return t.name;
+                }
+            return null;
+        }
+
+        /// <summary>The active objects from t down in hierarchy order, the order they are drawn
+        /// in, without the children of leaf.</summary>
+        static IEnumerable<Transform> Drawn(Transform t, Transform leaf)
+        {
+            if (!t.gameObject.m_ActiveSelf || t.m_Destroyed) yield break;
+            yield return t;
+            if (t == leaf) yield break;
+            foreach (Transform child in t.m_Children.ToArray())
+                foreach (Transform d in Drawn(child, leaf)) yield return d;
         }
 
         public static void Type(string path, string text)

@@ -282,7 +282,12 @@ namespace Game.Tests
         {
             StartGame();
             Npc npc = Select();
-            OpenServing(3);
+            const string Item = "GameView/SecPage/Server(Clone)/Content/ServerItem(Clone)";
+            ControlsBase<BackpackControl>.Instance.addFoodItem(20001, 3);
+            Click("GameView/NpcOperate/ServerBtn");
+            Click(Item);
+            Click("GameView/SecPage/FoodDetail(Clone)/background/FeedBtn");
+            Assert.Null(Host.Find("GameView/SecPage/FoodDetail(Clone)"));
             const string Detail = "GameView/SecPage/ServerDetail(Clone)/background";
             Assert.Equal("单价: 12", Text(Detail + "/price"));
             Host.Scroll(Detail + "/numBar", 0.7f);
@@ -294,6 +299,7 @@ namespace Game.Tests
             Assert.Equal(npc.m_NpcName + "食用了蘑菇汤", Text("GameView/SecPage/ServerResult(Clone)/background/content"));
             Assert.Null(Host.Find("GameView/SecPage/ServerDetail(Clone)"));
             Assert.Matches("吃饱了\n(6小时0分0|5小时59分5[0-9])秒后可再次服务$", Text("GameView/SecPage/Server(Clone)/m_Limit/m_EatTime"));
+            Assert.False(Host.Click(Item + "/EatBtn"));
 
             npc.m_EatStartTime -= 21601;
             Host.Frame();
