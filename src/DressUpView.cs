@@ -194,11 +194,9 @@ public class DressUpView : ViewBase<DressUpView>
 
         if (m_DressUpTag == 0)
         {
-            // Hands over the working arrays themselves, so later edits on this view, before Init
-            // runs again, also reach the NPC's outfit.
-            ControlsBase<NpcControl>.Instance.GetNpcObj(ControlsBase<NpcControl>.Instance.m_SelectNpcId).m_OutFit = m_Outfit;
+            ControlsBase<NpcControl>.Instance.GetNpcObj(ControlsBase<NpcControl>.Instance.m_SelectNpcId).m_OutFit = (int[])m_Outfit.Clone();
 
-            ControlsBase<NpcControl>.Instance.GetNpcObj(ControlsBase<NpcControl>.Instance.m_SelectNpcId).m_OutfitRGB = m_OutfitRGB;
+            ControlsBase<NpcControl>.Instance.GetNpcObj(ControlsBase<NpcControl>.Instance.m_SelectNpcId).m_OutfitRGB = (Vector3[])m_OutfitRGB.Clone();
             ControlsBase<NpcControl>.Instance.GetNpcObj(ControlsBase<NpcControl>.Instance.m_SelectNpcId).InitOutfit();
 
             // Open panels that show this outfit are refreshed only if they exist in the scene,
@@ -220,8 +218,8 @@ public class DressUpView : ViewBase<DressUpView>
         {
             // The player branch refreshes the head in the game view and in the settings panel, if
             // that panel is open.
-            ControlsBase<UserBaseInfoControl>.Instance.setOutfit(m_Outfit);
-            ControlsBase<UserBaseInfoControl>.Instance.setOutfitRGB(m_OutfitRGB);
+            ControlsBase<UserBaseInfoControl>.Instance.setOutfit((int[])m_Outfit.Clone());
+            ControlsBase<UserBaseInfoControl>.Instance.setOutfitRGB((Vector3[])m_OutfitRGB.Clone());
 
             ViewBase<GameView>.Instance.RefreshHead();
 

@@ -830,9 +830,8 @@ public class Npc : MonoBehaviour
             }
         }
 
-        // If no row exists for the next level, the default object is used, and its values decide
-        // whether a level-up happens.
-        NpcLevelDefine newLevel = new NpcLevelDefine();
+        // If no row exists for the next level (the top level), there is no level-up.
+        NpcLevelDefine newLevel = null;
         foreach (var item in Util.Singleton<FileDataManager>.Instance.m_DictNpcLvData)
         {
             if (m_Level + 1 == item.Value.Level)
@@ -844,14 +843,14 @@ public class Npc : MonoBehaviour
 
         m_Exp += exp;
         // Only one level can be gained per call. Any surplus exp stays in m_Exp.
-        if (m_Exp >= newLevel.ExpRequired)
+        if (newLevel != null && m_Exp >= newLevel.ExpRequired)
         {
             m_Exp -= newLevel.ExpRequired;
             m_Level += 1;
             // Growth is applied times 1.3. For example, a growth of 1.2 adds 1.56.
             m_InitMaxEnergy += m_EnergyGrowth * 1.3f;
-            m_Combat += m_CombatGrowth * 1.3f;
-            m_Speed += m_SpeedGrowth * 1.3f;
+            m_InitCombat += m_CombatGrowth * 1.3f;
+            m_InitSpeed += m_SpeedGrowth * 1.3f;
             ControlsBase<UserBaseInfoControl>.Instance.addExp(50);
 
             string[] tmpItems = newLevel.LevelupReward.Split('|');
@@ -862,7 +861,7 @@ public class Npc : MonoBehaviour
             foreach (var item in trans)
             {
                 if (item.name == "content")
-                    item.GetComponent<Text>().text = ControlsBase<NpcControl>.Instance.GetNpcObj(ControlsBase<NpcControl>.Instance.m_SelectNpcId).m_NpcName + "升级了,恭喜你获得以下物品";
+                    item.GetComponent<Text>().text = m_NpcName + "升级了,恭喜你获得以下物品";
                 if (item.name == "sure")
                 {
                     item.GetComponent<Button>().onClick.AddListener(() =>

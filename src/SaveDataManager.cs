@@ -135,9 +135,8 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
                 }
                 else
                     ControlsBase<NpcControl>.Instance.m_dictNpcObj.Add(tmpNpc.m_npcID, tmpNpc);
-                // As with furniture, the next NPC tag assumes the last saved NPC has the highest
-                // ID.
-                ControlsBase<NpcControl>.Instance.m_NpcTag = m_Data.NpcData[i].Id + 1;
+                // The next NPC tag is one above the highest saved ID.
+                ControlsBase<NpcControl>.Instance.m_NpcTag = Mathf.Max(ControlsBase<NpcControl>.Instance.m_NpcTag, m_Data.NpcData[i].Id + 1);
 
             }
 

@@ -105,7 +105,9 @@ namespace Game.Tests
             StartGame();
             Npc npc = Select();
             npc.m_Exp = 19;
+            float combat = npc.m_Combat, speed = npc.m_Speed;
             StartQuest(0);
+            Select().m_NpcName = "selected";
             Running.StartTime -= 100;
             Host.Frames(2);
             Assert.NotNull(Host.Find(Quest + "/complete"));
@@ -124,6 +126,24 @@ namespace Game.Tests
             long coins = User.getCoins();
             Click("GameView/SecPage/Reward(Clone)/sure");
             Assert.Equal(coins + 100, User.getCoins());
+
+            RestartGame();
+            Assert.True(Npc(npc.m_npcID).m_Combat > combat);
+            Assert.True(Npc(npc.m_npcID).m_Speed > speed);
+        }
+
+        [Fact]
+        public void AtTheTopLevelAClaimPaysOutWithoutALevelUp()
+        {
+            StartGame();
+            Npc npc = Select();
+            npc.m_Level = 10;
+            StartQuest(0);
+            Running.StartTime -= 100;
+            Host.Frames(2);
+            Click(Quest + "/complete");
+            Assert.Equal(10, npc.m_Level);
+            Assert.Empty(ControlsBase<QuestControl>.Instance.getQuestInfoList());
         }
 
         [Fact]
@@ -226,6 +246,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARecruitAfterAnExpelAndARestartTakesANewId()
+        {
+            StartGame();
+            Give("15-150001-1-0");
+            Select();
+            Give("15-150001-1-0");
+            Click("GameView/NpcOperate/InfoBtn");
+            Click(Info + "/expel");
+            Click("GameView/SecPage/TipsDialog(Clone)/sure");
+            Give("15-150001-1-0");
+
+            RestartGame();
+            Give("15-150001-1-0");
+            Assert.Equal(1, Backpack[1000005]);
+        }
+
+        [Fact]
         public void DressUpKeepsPairedPartsTogetherAndCostsFiftyDiamonds()
         {
             StartGame();
@@ -243,7 +280,7 @@ namespace Game.Tests
             Click(Dress + "/confirm");
 
             Assert.Equal(450, User.getDiamond());
-            int[] after = npc.m_OutFit;
+            int[] after = (int[])npc.m_OutFit.Clone();
             Assert.NotEqual(before[2], after[2]);
             Assert.Equal(after[2] % 100, after[3] % 100);
             Assert.Equal(after[4] % 100, after[7] % 100);
@@ -267,6 +304,8 @@ namespace Game.Tests
             Click("GameView/SecPage/DressUpView(Clone)/confirm");
             Assert.Equal(190802, User.getOutfit()[8]);
             Assert.Equal("Texture/UI/Npc/Face/Face_02", game.m_Face.overrideSprite.name);
+            Click("GameView/SecPage/DressUpView(Clone)/parts/Face/right");
+            Assert.Equal(190802, User.getOutfit()[8]);
             Assert.Equal("Texture/UI/Npc/Face/Face_02", Host.Find("GameView/SecPage/Setting(Clone)/Head/m_Face").GetComponent<UnityEngine.UI.Image>().overrideSprite.name);
         }
 
