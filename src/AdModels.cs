@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AdModels : MonoBehaviour
+public class AdModels : ModelsBase
 {
     private bool m_IsLoad;
     private bool m_IsShow;

@@ -76,15 +76,14 @@ public class BackpackControl : ControlsBase<BackpackControl>
     //建立背包空间不够提示
     public bool CheckBackpackSpace(Dictionary<int, int> list)
     {
-        // Counts only ids that have no entry at all. An id already present with a zero count needs
-        // no new slot.
+        // Counts ids that take no slot yet: no entry at all, or an entry whose count is zero.
         int nKindsCpount = 0;
         int nSpaceCount = 0;
         int nUsedCount = 0;
         //计算制作需要的材料总数
         foreach (KeyValuePair<int, int> kv in list)
         {
-             if (!ControlsBase<BackpackControl>.Instance.getDictBackpack().ContainsKey(kv.Key))
+             if (!ControlsBase<BackpackControl>.Instance.getDictBackpack().ContainsKey(kv.Key) || ControlsBase<BackpackControl>.Instance.getDictBackpack()[kv.Key] <= 0)
              {
                  nKindsCpount++;
             }
@@ -100,10 +99,10 @@ public class BackpackControl : ControlsBase<BackpackControl>
        }
         //计算背包剩余空间
         nSpaceCount = ControlsBase<UserBaseInfoControl>.Instance.getBackpackGridNum() - nUsedCount;
-        // For example, 20 slots with 18 used leave 2, and 3 new kinds fail with a popup.
+        // For example, 20 slots with 18 used leave 2, and 3 new kinds fail with a popup asking for 1.
         if (nSpaceCount - nKindsCpount < 0)
         {
-            ControlsBase<PopDialogControl>.Instance.popTipsDialog("背包空位不足,请清理" + nKindsCpount + "个空位",null,null);
+            ControlsBase<PopDialogControl>.Instance.popTipsDialog("背包空位不足,请清理" + (nKindsCpount - nSpaceCount) + "个空位",null,null);
             return false;
         }
 

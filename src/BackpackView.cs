@@ -105,9 +105,17 @@ public class BackpackView : ViewBase<BackpackView>
                     //筛选格子中的物品
                     if (m_Tag == 1)//家具类
                     {
-                        // The furniture tab keeps ids from 1000000 to 9999999. That range is the
-                        // one the display code below treats as animals.
-                        if (item.Key >= 10000000)//家具类以外的物品时，直接跳过本次循环
+                        // The furniture tab keeps ids of 10000000 and above, the range the display
+                        // and click code below treat as furniture.
+                        if (item.Key < 10000000)//家具类以外的物品时，直接跳过本次循环
+                        {
+                            continue;
+                        }
+                    }
+                    // The animal tab keeps ids from 1000000 to 9999999, the adventurers.
+                    if (m_Tag == 2)//动物类
+                    {
+                        if (item.Key >= 10000000)
                         {
                             continue;
                         }
@@ -115,21 +123,10 @@ public class BackpackView : ViewBase<BackpackView>
 							continue;
 						}
                     }
-                    // The animal tab keeps only ids whose leading digits parse to 1. For a
-                    // seven-digit id the first two digits are used, so 1000005 gives 10 and is
-                    // skipped.
-                    if (m_Tag == 2)//动物类
-                    {
-                        if (tag != 1)
-                        {
-                            continue;
-                        }
-                    }
                     if (m_Tag == 3) //道具类
                     {
-                        // The item tab keeps only ids of 10000000 and above. The display and click
-                        // code treat that range as furniture.
-                        if (item.Key < 10000000)
+                        // The item tab keeps ids below 1000000, the materials and other items.
+                        if (item.Key >= 1000000)
                         {
                             continue;
                         }

@@ -9,8 +9,8 @@ public class CreateControl : ControlsBase<CreateControl>
 {
     private CreateModel m_CreateInfo;
     /// <summary>
-    /// The next tag is derived from the last loaded entry. An empty list leaves this starting value
-    /// unchanged.
+    /// The next tag follows the highest entry id in the list and never goes down. An empty list leaves
+    /// this starting value unchanged.
     /// </summary>
     public int m_CreateTag = 100000000;
 
@@ -87,9 +87,9 @@ public class CreateControl : ControlsBase<CreateControl>
     public void setCreateInfoList(List<CreateInfo> list)
     {
         m_CreateInfo.CreateInfoList = list;
-        if(m_CreateInfo.CreateInfoList.Count > 0)
+        foreach (CreateInfo info in m_CreateInfo.CreateInfoList)
         {
-            m_CreateTag = m_CreateInfo.CreateInfoList[m_CreateInfo.CreateInfoList.Count - 1].Type + 1;
+            m_CreateTag = Mathf.Max(m_CreateTag, info.Id + 1);
         }
         
     }

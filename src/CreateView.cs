@@ -220,6 +220,7 @@ public class CreateView : ViewBase<CreateView> {
                     for (int i = 0; i < itemsInTime.Length; i++) {
                         if (!BackpackControl.Instance.getDictBackpack().ContainsKey(itemsInTime[i].id)) {
                             limit = 1;
+                            m_Num = 1;
                             trans.Find("num").GetComponent<Text>().text = "1";
                             break;
                         } else {

@@ -73,12 +73,12 @@ public class DrawCardControl : ControlsBase<DrawCardControl>
                 if (falg)
                 {
                     // Range excludes allOdds, so the roll is 0 to allOdds-1. The first entry whose
-                    // running total is at least the roll wins. An empty table adds nothing.
+                    // running total exceeds the roll wins. An empty table adds nothing.
                     int randomOdd = UnityEngine.Random.Range(0, allOdds);
                     int randomId = 0;
                     for (int j = 0; j < oddsList.Length; j++)
                     {
-                        if (randomOdd <= oddsList[j])
+                        if (randomOdd < oddsList[j])
                         {
                             randomId = odds[j].Item_ID;
                             // Id 150001 is stored as 150001 plus the draw index, so each such draw
@@ -109,7 +109,7 @@ public class DrawCardControl : ControlsBase<DrawCardControl>
                 int randomId = 0;
                 for (int j = 0; j < oddsList.Length; j++)
                 {
-                    if (randomOdd <= oddsList[j])
+                    if (randomOdd < oddsList[j])
                     {
                         randomId = odds[j].Item_ID;
                         if (randomId == 150001)//已经有该材料该处理

@@ -180,7 +180,7 @@ public class ItemControls:ControlsBase<ItemControls> {
             try
             {
                 string[] itemString = itemsString[i].Split(new char[]{'-'});
-                if(itemString.Length > 4)
+                if(itemString.Length != 4)
                 {
                     return null;
                 }

@@ -104,8 +104,8 @@ public class PopDialogControl : ControlsBase<PopDialogControl> {
     }
 
     /// <summary>
-    /// The tip text and all three listeners, including func's, are set only when funca is given.
-    /// "close" and "button1" both run funca.
+    /// The tip text and the listeners are set when either callback is given; each listener only
+    /// for its own callback. "close" and "button1" both run funca.
     /// </summary>
     public GameObject popSecPageDialog(string path,string data,Callback func = null,Callback funca=null)
     {
@@ -121,7 +121,7 @@ public class PopDialogControl : ControlsBase<PopDialogControl> {
             temp.SetActive(true);
             temp.transform.SetParent(go.transform,false); 
             
-            if(funca != null)
+            if(func != null || funca != null)
             {
                 RectTransform[] goodsArr = temp.GetComponentsInChildren<RectTransform>();
                 foreach (RectTransform goods in goodsArr)

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SettingModels : MonoBehaviour
+public class SettingModels : ModelsBase
 {
     private bool m_MusicState = true;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class StatisticModels : MonoBehaviour
+public class StatisticModels : ModelsBase
 {
     
     // Use this for initialization

@@ -46,4 +46,10 @@ public class ViewBase<T> : MonoBehaviour where T : ViewBase<T>
 		}
 	
 	}
+
+	protected virtual void OnDestroy()
+	{
+		if (_instance == this)
+			Exists = false;
+	}
 }

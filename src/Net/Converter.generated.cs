@@ -37,7 +37,7 @@ namespace Net
         public static float GetBigEndian(float value)
         {
             if (BitConverter.IsLittleEndian)
-                return swapByteOrder((int)value);
+                return BitConverter.Int32BitsToSingle(swapByteOrder(BitConverter.SingleToInt32Bits(value)));
             else return value;
         }
 

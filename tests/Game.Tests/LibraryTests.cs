@@ -39,6 +39,7 @@ namespace Game.Tests
             Assert.Equal(0x0807060504030201L, Converter.GetBigEndian(0x0102030405060708L));
             Assert.Equal(0x04030201u, Converter.GetBigEndian(0x01020304u));
             Assert.Equal(2.5, Converter.GetBigEndian(Converter.GetBigEndian(2.5)));
+            Assert.Equal(2.5f, Converter.GetBigEndian(Converter.GetBigEndian(2.5f)));
             Assert.Equal(0x01020304, Converter.GetLittleEndian(0x01020304));
         }
 

@@ -32,6 +32,23 @@ namespace Game.Tests
             Click("GameView/Menu/BackpackBtn");
             Host.Frame();
             Assert.Equal("1", Text(Grid + "[2]/Backpack_Item(Clone)/num"));
+
+            // The tabs: furniture, adventurers, then materials and other items.
+            Click("GameView/Backpack/close");
+            int table = MapTests.PlaceNewPiece(20004);
+            LongPress("GameView/m_Map/Furniture_" + table);
+            Click("GameView/EditBar/RetractBtn");
+            Give("15-150001-1-0");
+            Click("GameView/Menu/BackpackBtn");
+            Click("GameView/Backpack/Tab1");
+            Assert.Equal("Texture/UI/CreateItem/20004", Host.Find(Grid + "/Backpack_Item(Clone)/icon").GetComponent<UnityEngine.UI.Image>().overrideSprite.name);
+            Assert.Null(Host.Find(Grid + "[1]"));
+            Click("GameView/Backpack/Tab2");
+            Assert.NotNull(Host.Find(Grid + "/Backpack_Item(Clone)/NPC_01(Clone)"));
+            Assert.Null(Host.Find(Grid + "[1]"));
+            Click("GameView/Backpack/Tab3");
+            Assert.Equal(new[] { "3", "2", "1" }, Enumerable.Range(0, 3).Select(i => Text(Grid + "[" + i + "]/Backpack_Item(Clone)/num")));
+            Assert.Null(Host.Find(Grid + "[3]"));
         }
 
         [Fact]
@@ -62,6 +79,15 @@ namespace Game.Tests
             Click("GameView/DrawCard/DrawOnce");
             Assert.StartsWith("背包空位不足", Tip());
             Assert.Equal(500, User.getDiamond());
+
+            // An entry held at zero takes no slot, so drawing it again needs one.
+            Click("GameView/SecPage/TipsDialog(Clone)/close");
+            Backpack[10005] = 0;
+            ControlsBase<DrawCardControl>.Instance.setOnceReward(new Dictionary<int, int> { { 10005, 1 } });
+            Click("GameView/DrawCard/DrawOnce");
+            Assert.StartsWith("背包空位不足", Tip());
+            Assert.Equal(500, User.getDiamond());
+            Assert.Equal(0, Backpack[10005]);
         }
 
         static void GiveSoupMaterials(int soups)
@@ -93,6 +119,17 @@ namespace Game.Tests
             Host.Frames(2);
             Assert.Equal(1, ControlsBase<BackpackControl>.Instance.getDictFoodBackpack()[20001]);
             Assert.Empty(ControlsBase<CreateControl>.Instance.getCreateInfoList());
+
+            // Builds started after restarts keep ids of their own.
+            User.setCreateGridNum(3);
+            for (int i = 0; i < 3; i++)
+            {
+                GiveSoupMaterials(1);
+                OpenRecipe(1, 0);
+                Click(Detail + "/StartCreate");
+                RestartGame();
+            }
+            Assert.Equal(3, ControlsBase<CreateControl>.Instance.getCreateInfoList().Select(c => c.Id).Distinct().Count());
         }
 
         [Fact]
@@ -297,6 +334,7 @@ namespace Game.Tests
             Assert.Contains("\"BackpackData\"", PlayerPrefs.GetString("SaveData", ""));
             Assert.Null(ControlsBase<ItemControls>.Instance.getItemInfos(""));
             Assert.Null(ControlsBase<ItemControls>.Instance.getItemInfos("1-2-3-4-5"));
+            Assert.Null(ControlsBase<ItemControls>.Instance.getItemInfos("1-10001-2"));
         }
 
         [Fact]
@@ -387,6 +425,11 @@ namespace Game.Tests
             Host.Frame();
             Click("GameView/SecPage/ItemDetail(Clone)/close");
             Assert.Equal(2, closed);
+            pop.popSecPageDialog("Prefab/Friend/delectFriend", "", () => sure++, null);
+            Host.Frame();
+            Click("GameView/SecPage/delectFriend(Clone)/button");
+            Assert.Equal(1, sure);
+            sure = 0;
 
             pop.OpenLoading();
             pop.OpenLoading();
