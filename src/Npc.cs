@@ -222,8 +222,7 @@ public class Npc : MonoBehaviour
         //总权重
         int[] AllSkillWeight = new int[skillGenerator.Count];
         // Cumulative weights turn the table into ranges. For example, weights 5, 3 and 2 become 5,
-        // 8 and 10, and a roll in [0,10) picks the first row whose running total is at least the
-        // roll.
+        // 8 and 10, and a roll in [0,10) picks the first row whose running total exceeds the roll.
         for (int i = 0; i < skillGenerator.Count; i++)
         {
             AllSkillWeight[i] = allRateWeight + skillGenerator[i].SkillWeight;
@@ -236,9 +235,9 @@ public class Npc : MonoBehaviour
         int randomWeight = UnityEngine.Random.Range(0, allRateWeight);
         for (int i = 0; i < AllSkillWeight.Length; i++)
         {
-            // With <=, a roll that lands exactly on a running total goes to the earlier row. A
-            // roll of 5 in the example above picks the first row.
-            if (randomWeight <= AllSkillWeight[i])
+            // A roll that lands exactly on a running total goes to the next row. A roll of 5 in
+            // the example above picks the second row.
+            if (randomWeight < AllSkillWeight[i])
             {
                 skillNum = skillGenerator[i].SkillNumber;
                 break;
@@ -362,7 +361,7 @@ public class Npc : MonoBehaviour
                     int newX = point.x + i;
                     int newY = point.y + j;
                     //判断该领域格子是否为障碍物和是否创建 && 不在关闭列表中  
-                    if (newX >= (int)GameView.row.x && newY >= 0 && newX <= (int)GameView.row.y && newY < colomn && grids[newX + "," + newY].type != GridType.Obstacle && !closeList.Contains(grids[newX + "," + newY]))
+                    if (newX >= (int)GameView.row.x && newY >= (int)GameView.col.x && newX <= (int)GameView.row.y && newY <= (int)GameView.col.y && grids[newX + "," + newY].type != GridType.Obstacle && !closeList.Contains(grids[newX + "," + newY]))
                     {
                         // The cost is 10 for a straight step and 14 for a diagonal, since
                         // sqrt(2)*10 is about 14.1 and gets truncated.
@@ -1136,8 +1135,8 @@ public class Npc : MonoBehaviour
             {
                 foreach (var list1 in npc.m_ChatList)
                 {
-
-                    chatHash.Add(list1, list1);
+                    // Two adventurers can share a line, so a line already held is set again.
+                    chatHash[list1] = list1;
                 }
             }
         }

@@ -35,8 +35,8 @@ public class NpcUI : MonoBehaviour
         }
         else
         {
-            // The int Range picks indices 0 to 8, so m_ChatList needs at least nine entries.
-            int id = ControlsBase<NpcControl>.Instance.GetNpcObj(npcId).m_ChatList[Random.Range(0, 9)];
+            // The int Range picks any index of m_ChatList.
+            int id = ControlsBase<NpcControl>.Instance.GetNpcObj(npcId).m_ChatList[Random.Range(0, ControlsBase<NpcControl>.Instance.GetNpcObj(npcId).m_ChatList.Count)];
             m_ChatText.text = FileDataManager.Instance.m_AdventurersTalksData[id].Talks_CN;
         }
 

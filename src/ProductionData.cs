@@ -24,8 +24,8 @@ public class QuestDataDefine
 	public int QuestTimes ;
     public override string ToString()
     {
-		return string.Format("ID: {0},ID: {1}, QuestLength: {2}, QuestLength: {3}",
-			ID, Item_ID, QuestLength, QuestLength);
+		return string.Format("ID: {0},ID: {1}, QuestLength: {2}, QuestTimes: {3}",
+			ID, Item_ID, QuestLength, QuestTimes);
     }
 }
 
@@ -157,7 +157,7 @@ public class QuestNameDefine
 	public string QuestNameCN ;
 	public override string ToString()
 	{
-		return string.Format("ID: {0},Item_ID: {1},QuestName: {2},QuestNameCN: {2}",
+		return string.Format("ID: {0},Item_ID: {1},QuestName: {2},QuestNameCN: {3}",
 			ID, Item_ID, QuestName,QuestNameCN);
 	}
 }

@@ -275,9 +275,8 @@ public class QuestChooseView : ViewBase<QuestChooseView>
 
     string getQestName()
     {
-        // Random.Range with ints excludes the upper bound, so with names keyed 1 to N only keys 1
-        // to N-1 can be drawn.
-        string name = Util.Singleton<FileDataManager>.Instance.m_QuestNameData[UnityEngine.Random.Range(1, Util.Singleton<FileDataManager>.Instance.m_QuestNameData.Count)].QuestNameCN;
+        // Random.Range with ints excludes the upper bound, so names keyed 1 to N take N + 1.
+        string name = Util.Singleton<FileDataManager>.Instance.m_QuestNameData[UnityEngine.Random.Range(1, Util.Singleton<FileDataManager>.Instance.m_QuestNameData.Count + 1)].QuestNameCN;
         return name;
     }
 
@@ -391,10 +390,10 @@ public class QuestChooseView : ViewBase<QuestChooseView>
             {
                 if (k.Value.SameSkill == 7 && k.Value.CurrentSkillLevel == ControlsBase<NpcControl>.Instance.GetNpcObj(questInfo.NpcId).m_Skill[7])
                 {
-                    // Skill 7 gives a chance to double the roll count; because the roll is 0 to 99
-                    // and compared with <=, the real chance is one point above SkillData.
+                    // Skill 7 gives a SkillData percent chance to double the roll count; the roll
+                    // is 0 to 99.
                     int skillRandom = UnityEngine.Random.Range(0, 100);
-                    if (skillRandom <= k.Value.SkillData)
+                    if (skillRandom < k.Value.SkillData)
                     {
                         random = random * 2;
                     }
@@ -410,11 +409,11 @@ public class QuestChooseView : ViewBase<QuestChooseView>
             // against the cumulative bounds.
             int probability = UnityEngine.Random.Range(0, weightTotal);//先生成一个随机数  
             MaterialsDataDefine oreId = null;
-            // Takes the first bound at or above the pick; an empty region table leaves the result
+            // Takes the first bound above the pick; an empty region table leaves the result
             // empty, which the caller treats as a failed start.
             for (int j = 0; j < weightList.Length; j++)
             {
-                if (probability <= weightList[j])
+                if (probability < weightList[j])
                 {
                     oreId = plantsData[j];
                     if (!tempDic.ContainsKey(oreId.Item_ID))

@@ -81,7 +81,8 @@ public class QuestItem : MonoBehaviour
                 m_skin.state.SetAnimation(0, "walk_01", true);
                 m_Npc.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
                 // The walk right and back nets zero offset, so the character stays in place across
-                // the endless 10 second loop.
+                // the endless 10 second loop. Each sequence is linked to this item, so it is killed
+                // with it.
                 DOTween.Sequence().Append(m_Npc.transform.DOBlendableLocalMoveBy(new Vector3(200, 0, 0), 2).SetEase(Ease.Linear)).AppendCallback(delegate ()
                 {
                     m_skin.state.SetAnimation(0, "idle_01", true);
@@ -94,11 +95,11 @@ public class QuestItem : MonoBehaviour
                    {
                        m_skin.state.SetAnimation(0, "idle_01", true);
 
-                   });
-               });
+                   }).SetLink(gameObject);
+               }).SetLink(gameObject);
 
-            }).AppendInterval(10).SetLoops(-1);
-        });
+            }).AppendInterval(10).SetLoops(-1).SetLink(gameObject);
+        }).SetLink(gameObject);
     }
 
     public void RefreshQuest()

@@ -135,7 +135,7 @@ public class ServerView :ViewBase<ServerView>  {
 				limitNum=10;
 			}else{								
 				foreach(KeyValuePair<int,NpcLevelDefine> item in Util.Singleton<FileDataManager>.Instance.m_DictNpcLvData){
-					if(NpcControl.Instance.GetNpcObj(NpcControl.Instance.m_SelectNpcId).m_Level<=item.Value.Level){
+					if(NpcControl.Instance.GetNpcObj(NpcControl.Instance.m_SelectNpcId).m_Level==item.Value.Level){
 						limitNum=item.Value.ServeLimit;
 					}
 				}

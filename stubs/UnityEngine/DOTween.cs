@@ -1,7 +1,7 @@
-// Stand-in for DOTween (DG.Tweening): sequences with Append, AppendInterval, AppendCallback and
-// SetLoops, DOLocalMove, DOBlendableLocalMoveBy and DOFade on Image and Text. Tweens run over
-// the frames in the order they were made and call back in order; a tween whose target is
-// destroyed is killed. Every ease runs linearly here.
+// Stand-in for DOTween (DG.Tweening): sequences with Append, AppendInterval, AppendCallback,
+// SetLoops and SetLink, DOLocalMove, DOBlendableLocalMoveBy and DOFade on Image and Text. Tweens
+// run over the frames in the order they were made and call back in order; a tween whose target
+// or linked GameObject is destroyed is killed. Every ease runs linearly here.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -195,6 +195,13 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
+            return t;
+        }
+
+        /// <summary>Kills the tween once the GameObject is destroyed.</summary>
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween
+        {
+            t.m_Target = gameObject;
             return t;
         }
     }

@@ -97,6 +97,10 @@ namespace Game.Tests
             float share(Dictionary<int, int> r) => r.TryGetValue(10003, out int ore) ? (float)ore / r.Values.Sum() : 0f;
             Assert.Equal(plain.Values.Sum(), miner.Values.Sum());
             Assert.True(share(miner) > share(plain) + 0.1f, share(plain) + " -> " + share(miner));
+            npc.m_Skill.Clear();
+            npc.m_Skill[5] = 2;
+            Dictionary<int, int> herbalist = view.randomRewards(quest);
+            Assert.True(share(herbalist) < share(plain), share(plain) + " -> " + share(herbalist));
         }
 
         [Fact]
@@ -113,6 +117,7 @@ namespace Game.Tests
             Assert.NotNull(Host.Find(Quest + "/complete"));
             Assert.Null(Host.Find(Quest + "/quicken"));
             Dictionary<int, int> rewards = JsonUtility.FromJson<Serialization<int, int>>(Running.RewardList).ToDictionary();
+            Transform walker = Host.Find(Quest).GetComponent<QuestItem>().m_Npc.transform;
 
             Click(Quest + "/complete");
             Assert.All(rewards, r => Assert.Equal(r.Value, Backpack[r.Key]));
@@ -123,6 +128,9 @@ namespace Game.Tests
             Assert.Equal(npc.m_NpcName + "升级了,恭喜你获得以下物品", Text("GameView/SecPage/Reward(Clone)/content"));
             Host.Frame();
             Assert.Null(Host.Find(Quest));
+            walker.localScale = Vector3.zero;
+            Host.Frames(400);
+            Assert.Equal(Vector3.zero, walker.localScale);
             long coins = User.getCoins();
             Click("GameView/SecPage/Reward(Clone)/sure");
             Assert.Equal(coins + 100, User.getCoins());
@@ -260,6 +268,29 @@ namespace Game.Tests
             RestartGame();
             Give("15-150001-1-0");
             Assert.Equal(1, Backpack[1000005]);
+        }
+
+        [Fact]
+        public void ARecruitAfterElevenAndTwoExpelledGetsItsChatLines()
+        {
+            GameView game = StartGame();
+            for (int i = 0; i < 11; i++)
+            {
+                Give("15-150001-1-0");
+            }
+            foreach (int id in new[] { 1000001, 1000002 })
+            {
+                game.CreateNpc(id);
+                Host.Frame();
+                Click("GameView/EditBar/ConfirmBtn");
+                LongPress("GameView/m_Map/Npc_" + id);
+                Click("GameView/NpcOperate/InfoBtn");
+                Click(Info + "/expel");
+                Click("GameView/SecPage/TipsDialog(Clone)/sure");
+            }
+            Give("15-150001-1-0");
+            Assert.NotEmpty(Npc(1000012).m_ChatList);
+            Assert.Equal(1, Backpack[1000012]);
         }
 
         [Fact]
